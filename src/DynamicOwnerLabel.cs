@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Labels a shuttle with its owner's name, read once at start from MA_SpellOwner on parentObject;
+/// later owner changes do not update it.
+/// </summary>
+public class DynamicOwnerLabel : MonoBehaviour 
+{
+	public Transform parentObject;
+	private MA_SpellOwner OwnerNameScrpt;
+	public string label = string.Empty;
+	
+	void Start () 
+	{
+		OwnerNameScrpt = parentObject.GetComponent<MA_SpellOwner>();
+		
+		if(OwnerNameScrpt != null)
+		{
+			label = OwnerNameScrpt.ownerName + "'s Shuttle";
+			
+			// Throws if this object has no TextMesh while the owner component exists.
+			TextMesh hisText = transform.GetComponent<TextMesh>();
+			hisText.text = label;
+			
+		}
+		
+	}
+}
