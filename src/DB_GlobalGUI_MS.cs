@@ -82,8 +82,7 @@ public class DB_GlobalGUI_MS: MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Subscribes here and again in Start, so OnJoinRoom is attached twice and runs twice per join
-	/// until both are removed.
+	/// Subscribes here, once, before any Start can join a room; OnApplicationQuit removes it.
 	/// </summary>
 	void Awake()
 	{
@@ -115,7 +114,6 @@ public class DB_GlobalGUI_MS: MonoBehaviour
 	{
 		readyToFire_01 = true;
 		StartCoroutine(SearchLevelCode());
-		SubscribeEvents();
 	}
 	
 	

@@ -549,8 +549,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 				if(controlableRobot!=null){
 					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 				}else{
-					// Reached only when controlableRobot is null, so this call throws.
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+					script_00 = GetComponentInChildren<SimpleMove06_Anims>();
 				}
 				
 			}
