@@ -7,11 +7,10 @@ namespace SmartFoxClientAPI
 {
 	public class SmartFoxClient
 	{
-		public bool debug;
 		public bool runInQueueMode;
 		public string myUserName;
 
-		public SmartFoxClient(bool debug) { this.debug = debug; }
+		public SmartFoxClient(bool debug) { }
 
 		public void Login(string userName) { myUserName = userName; }
 

@@ -70,7 +70,8 @@ namespace UnityEngine
 			T found = GetComponent<T>();
 			foreach (Transform child in transform.children)
 			{
-				if (found == null) found = child.GetComponentInChildren<T>();
+				if (found != null) return found;
+				found = child.GetComponentInChildren<T>();
 			}
 			return found;
 		}
