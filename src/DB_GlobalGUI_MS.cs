@@ -82,7 +82,7 @@ public class DB_GlobalGUI_MS: MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Subscribes here, once, before any Start can join a room; OnApplicationQuit removes it.
+	/// Subscribes here, once, before any Start can join a room; OnDestroy and OnApplicationQuit remove it.
 	/// </summary>
 	void Awake()
 	{
@@ -382,6 +382,11 @@ public class DB_GlobalGUI_MS: MonoBehaviour
 	}
 	
 	
+	
+	void OnDestroy()
+	{
+		UnSubscribeEvents();
+	}
 	
 	void OnApplicationQuit()
 	{

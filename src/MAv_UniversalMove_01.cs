@@ -52,6 +52,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	public bool externalAnims;
 	private bool mouvement;
 	private float chrono;
+	private float gravityBefore;
 	
 	public bool grounded;
 	private float moveSpeed;
@@ -303,7 +304,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 			body.Rotate(0, Input.GetAxis("Horizontal")*rotateSpeed, 0);
 			
 			// ici, on arrete la chrono pour la prise en compte de la gravité;
-			if(Input.GetKeyUp("space")){
+			if(!Input.GetKey("space") && !Input.GetKey(KeyCode.JoystickButton0)){
 				chrono = 0;
 			}
 			
@@ -419,6 +420,11 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	
 	void KeyLookRoll (){
 		Adjust360andClamp();
+		// the roll read from the body is 0..360: bring it to -180..180, then hold it within its limits
+		if(currentRotZ > 180){
+			currentRotZ -= 360;
+		}
+		currentRotZ=Mathf.Clamp(currentRotZ, minimumZ, maximumZ);
 		body.localRotation *= Quaternion.AngleAxis(currentRotZ, Vector3.forward);
 	}
 	
@@ -468,12 +474,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	void GravityOff(){
 		gravityDispo = false;
 		gravityField = false;
+		gravityBefore = gravity;
 		gravity = 0;
 	}
 	void GravityOn(){
 		gravityDispo = true;
-		// Gravity comes back as a fixed 10, not the inspector value it had before GravityOff.
-		gravity=10;
+		gravity=gravityBefore;
 	}
 	
 	
@@ -483,7 +489,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 			// Starting the coroutine without StartCoroutine does nothing, so no delay happens.
 			JustWait(0.01f);
 			
-			if(!drivingRobot){
+			if(!drivingRobot || controlableRobot==null){
 				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
 				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
@@ -498,7 +504,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		if(humanoid){
 			JustWait(0.01f);
 			
-			if(!drivingRobot){
+			if(!drivingRobot || controlableRobot==null){
 				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
 				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
@@ -527,7 +533,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	void StartFly(){
 		if(humanoid){
 			JustWait(0.01f);
-			if(!drivingRobot){
+			if(!drivingRobot || controlableRobot==null){
 				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
 				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
@@ -562,7 +568,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	void StartSit(){
 		if(humanoid){
 			JustWait(0.01f);
-			if(!drivingRobot){
+			if(!drivingRobot || controlableRobot==null){
 				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
 				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
@@ -589,7 +595,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	void StartSwim(){
 		if(humanoid){
 			JustWait(0.01f);
-			if(!drivingRobot){
+			if(!drivingRobot || controlableRobot==null){
 				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
 				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
@@ -604,7 +610,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	void StartSwimIdle(){
 		if(humanoid){
 			JustWait(0.01f);
-			if(!drivingRobot){
+			if(!drivingRobot || controlableRobot==null){
 				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
 				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();

@@ -111,9 +111,15 @@ public class GameTests
 		Play("wait 1");
 		Assert.Equal(new[] { "1", "2", "3" }, gui.screenToolbar);
 		Assert.Equal(1, Count("suis dans onJoinRoom"));
-		Engine.Quit();
+		// A scene change destroys the interface, and the next scene's hears the joins alone.
+		UnityEngine.Object.Destroy(game.gui);
+		new GameObject("Next GUI").AddComponent<DB_GlobalGUI_MS>();
+		Play("wait 0.1");
 		NetworkController.GetClient().JoinRoom(2);
-		Assert.Equal(1, Count("suis dans onJoinRoom"));
+		Assert.Equal(2, Count("suis dans onJoinRoom"));
+		Engine.Quit();
+		NetworkController.GetClient().JoinRoom(3);
+		Assert.Equal(2, Count("suis dans onJoinRoom"));
 	}
 
 	[Fact]
@@ -163,6 +169,18 @@ public class GameTests
 	[Fact]
 	public void FlyCutsGravityHoversAndLands()
 	{
+		// Short taps, each released in a frame without a physics tick, never add up to the cut.
+		for (int i = 0; i < 30; i++)
+		{
+			Input.held.Add("space");
+			Engine.Frame();
+			Input.held.Clear();
+			Engine.Frame(false);
+			Engine.Frame();
+		}
+		Play("wait 1");
+		Assert.Equal(10, Move().gravity);
+		Assert.Equal(0, Position().y);
 		Play("hold space 30", "wait 0.5");
 		float height = Position().y;
 		Assert.True(height > 1);
@@ -206,6 +224,8 @@ public class GameTests
 		UnityEngine.Object.Destroy(Robot(5));
 		Play("wait 0.1");
 		Assert.True(Plays(game.model, "flyIdle"));
+		Play("hold up 2");
+		Assert.True(Plays(game.model, "fly"));
 	}
 
 	[Fact]

@@ -47,7 +47,8 @@ namespace UnityEngine
 			routines.Add((routine, Time.time + (wait == null ? 0 : wait.seconds)));
 		}
 
-		public static void Frame()
+		// A frame runs one physics tick (FixedUpdate), or none when the frame rate outruns physics.
+		public static void Frame(bool physicsTick = true)
 		{
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.awoken))
 			{
@@ -59,7 +60,7 @@ namespace UnityEngine
 				b.started = true;
 				Call(b, "Start");
 			}
-			Send("FixedUpdate");
+			if (physicsTick) Send("FixedUpdate");
 			Send("Update");
 			foreach (var r in routines.ToArray().Where(r => r.until <= Time.time))
 			{

@@ -13,11 +13,14 @@ namespace UnityEngine
 
 		public static implicit operator bool(Object o) { return (object)o != null; }
 
-		// A destroyed object leaves the scene; a destroyed component leaves its object.
+		// A destroyed object leaves the scene; a destroyed component leaves its object. The components
+		// destroyed are sent OnDestroy.
 		public static void Destroy(Object o)
 		{
+			Component[] destroyed = o is GameObject g ? g.components.ToArray() : new[] { (Component)o };
 			if (o is Component c) c.gameObject.components.Remove(c);
 			else Engine.objects.Remove((GameObject)o);
+			foreach (Component d in destroyed) Engine.Call(d, "OnDestroy");
 		}
 	}
 
