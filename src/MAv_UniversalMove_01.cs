@@ -66,7 +66,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 	private bool avatarTypeDone = false;
 	
 	private CharacterController controller;
-	private SimpleMove06_Anims script_00;
+	private SimpleMove06_Anims anims;
 	private GameObject controlableVessel;
 	
 	private GameObject controlableRobot;
@@ -490,12 +490,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 			JustWait(0.01f);
 			
 			if(!drivingRobot || controlableRobot==null){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
-				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+				anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 			}
-			if(script_00){
-				script_00.Idle();
+			if(anims){
+				anims.Idle();
 			}
 		}
 	}
@@ -505,12 +505,12 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 			JustWait(0.01f);
 			
 			if(!drivingRobot || controlableRobot==null){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
-				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+				anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 			}
-			if(script_00){
-				script_00.Walk();
+			if(anims){
+				anims.Walk();
 			}
 		}
 	}
@@ -519,13 +519,13 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		if(humanoid){
 			JustWait(0.01f);
 			if(!drivingRobot){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else if(controlableRobot!=null){
-				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+				anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 			}
 			
-			if(script_00){
-				script_00.Run();
+			if(anims){
+				anims.Run();
 			}
 		}
 	}
@@ -534,13 +534,13 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		if(humanoid){
 			JustWait(0.01f);
 			if(!drivingRobot || controlableRobot==null){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
-				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+				anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 			}
 			
-			if(script_00){
-				script_00.Fly();
+			if(anims){
+				anims.Fly();
 			}
 		}
 	}
@@ -549,18 +549,18 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		if(humanoid){
 			JustWait(0.01f);
 			if(!drivingRobot){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
 				controlableRobot =GameObject.FindGameObjectWithTag("myRobot");
 				if(controlableRobot!=null){
-					script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+					anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 				}else{
-					script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+					anims = GetComponentInChildren<SimpleMove06_Anims>();
 				}
 				
 			}
-			if(script_00){
-				script_00.FlyIdle();
+			if(anims){
+				anims.FlyIdle();
 			}
 		}
 	}
@@ -569,13 +569,13 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		if(humanoid){
 			JustWait(0.01f);
 			if(!drivingRobot || controlableRobot==null){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
-				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+				anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 			}
 			
-			if(script_00){
-				script_00.Sit();
+			if(anims){
+				anims.Sit();
 			}
 		}
 	}
@@ -596,13 +596,13 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		if(humanoid){
 			JustWait(0.01f);
 			if(!drivingRobot || controlableRobot==null){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
-				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+				anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 			}
 			
-			if(script_00){
-				script_00.Swim();
+			if(anims){
+				anims.Swim();
 			}
 		}
 	}
@@ -611,13 +611,13 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		if(humanoid){
 			JustWait(0.01f);
 			if(!drivingRobot || controlableRobot==null){
-				script_00 = GetComponentInChildren<SimpleMove06_Anims>();
+				anims = GetComponentInChildren<SimpleMove06_Anims>();
 			}else{
-				script_00 = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
+				anims = controlableRobot.GetComponentInChildren<SimpleMove06_Anims>();
 			}
 			
-			if(script_00){
-				script_00.SwimIdle();
+			if(anims){
+				anims.SwimIdle();
 			}
 		}
 	}
