@@ -291,7 +291,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 				moveDirection.y=verticMagnitude;
 				// chrono counts seconds space is held; once it reaches TimeToGraviteZero gravity
 				// switches off and the avatar rises freely.
-				chrono+=1*Time.deltaTime;	
+				chrono+=Time.deltaTime;	
 			}
 			
 			
@@ -374,7 +374,7 @@ public class MAv_UniversalMove_01 : MonoBehaviour {
 		// du passage ou non dans la zone de gravité
 		// a - si la chrono atteint TimeToGraviteZero et que la gravité est disponible,
 		// alors la gravité est coupée (gravityDispo = false)
-		if(chrono>=(TimeToGraviteZero)&& gravityDispo==true){
+		if(chrono>=TimeToGraviteZero && gravityDispo){
 			// gravityDispo stops this from firing again until GravityOn runs on landing.
 			GravityOff();
 		}
