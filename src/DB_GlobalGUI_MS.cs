@@ -179,9 +179,7 @@ public class DB_GlobalGUI_MS: MonoBehaviour
 		
 		screenToolbar = new string[scrLength];
 		for(int i = 0 ; i < scrLength; i++){
-			int inNr = (i+1);
-			string nr = inNr.ToString();
-			screenToolbar[i]= nr;
+			screenToolbar[i]= (i+1).ToString();
 			print(" screenToolbar["+i+"] = "+screenToolbar[i]);
 		}
 
