@@ -49,7 +49,7 @@ public class DB_GlobalGUI_MS: MonoBehaviour
 	private string screenNumber = string.Empty;
 	private string urlDriver = string.Empty;
 	
-	private string levelCod = string.Empty;
+	private string levelCode = string.Empty;
 	
 	
 	private string urlSenderId = string.Empty;
@@ -135,7 +135,7 @@ public class DB_GlobalGUI_MS: MonoBehaviour
 	/// </summary>
 	IEnumerator SearchLevelCode(){
 		yield return new WaitForSeconds(urlRightsDelay);
-		levelCod = StaticSwitches.levelCode;
+		levelCode = StaticSwitches.levelCode;
 	}
 	
 	
