@@ -7,20 +7,20 @@ using UnityEngine;
 public class DynamicOwnerLabel : MonoBehaviour 
 {
 	public Transform parentObject;
-	private MA_SpellOwner OwnerNameScrpt;
+	private MA_SpellOwner owner;
 	public string label = string.Empty;
 	
 	void Start () 
 	{
-		OwnerNameScrpt = parentObject.GetComponent<MA_SpellOwner>();
+		owner = parentObject.GetComponent<MA_SpellOwner>();
 		
-		if(OwnerNameScrpt != null)
+		if(owner != null)
 		{
-			label = OwnerNameScrpt.ownerName + "'s Shuttle";
+			label = owner.ownerName + "'s Shuttle";
 			
 			// Throws if this object has no TextMesh while the owner component exists.
-			TextMesh hisText = transform.GetComponent<TextMesh>();
-			hisText.text = label;
+			TextMesh textMesh = transform.GetComponent<TextMesh>();
+			textMesh.text = label;
 			
 		}
 		
